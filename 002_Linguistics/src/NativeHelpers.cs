@@ -6,29 +6,24 @@ using System.Text;
 
 internal class NativeHelpers
 {
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("NsSemSDK", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe NsSemSDK.ISpellCheck* dx(NsSemSDK.IDestructible* p0, int p1);
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("NsSemSDK", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe NsSemSDK.IDestructible* dy(sbyte* p0);
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("NsSemSDK", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe void dz(sbyte* p0);
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("NsSemSDK", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe void ea(sbyte* p0);
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+    [DllImport("NsSemSDK", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe void delete(void* p0);
 
     /// <summary>

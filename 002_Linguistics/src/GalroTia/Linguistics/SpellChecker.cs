@@ -17,7 +17,8 @@ namespace GalroTia.Linguistics
             ESkipHasNumber = 2,
             ESkipCorrectWord = 4,
             ESkipHasNotAlpha = 8,
-            ESkipAllUpper = 0x10
+            ESkipAllUpper = 0x10,
+            swRomanNumbers = 0x20
         }
 
         public enum EResult

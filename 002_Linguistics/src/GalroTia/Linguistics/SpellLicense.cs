@@ -1,3 +1,5 @@
+using System.Text;
+
 namespace GalroTia.Linguistics
 {
     public class SpellLicense
@@ -7,6 +9,17 @@ namespace GalroTia.Linguistics
         /// </summary>
         protected SpellLicense()
         {
+        }
+
+        /// <summary>
+        /// Hands the license file's path to the engine as UTF-8.
+        /// </summary>
+        public static unsafe void SetPath(string path)
+        {
+            fixed (byte* pPath = Encoding.UTF8.GetBytes(path + "\0"))
+            {
+                NativeHelpers.dz((sbyte*)pPath);
+            }
         }
     }
 }

@@ -101,3 +101,25 @@ public class SpellCheckerTests
         Assert.Throws<SpellException>(() => new SpellChecker(ldb).GetCandidateCount());
     }
 }
+
+public class SkipFilterTests
+{
+    [Theory]
+    [InlineData(SpellChecker.ESkipWord.ESkipHasUpper, "Computre", "computre")]
+    [InlineData(SpellChecker.ESkipWord.ESkipHasNumber, "comput3r", "computre")]
+    [InlineData(SpellChecker.ESkipWord.ESkipHasNotAlpha, "comp-utre", "Straße")]
+    [InlineData(SpellChecker.ESkipWord.ESkipAllUpper, "NASA", "Nasa")]
+    [InlineData(SpellChecker.ESkipWord.swRomanNumbers, "PC-I", "PC-Z")]
+    [InlineData(SpellChecker.ESkipWord.swRomanNumbers, "MCMXC", "Mix")]
+    [InlineData(SpellChecker.ESkipWord.ESkipCorrectWord, "computer", "computre")]
+    [InlineData(SpellChecker.ESkipWord.ESkipHasUpper | SpellChecker.ESkipWord.ESkipHasNumber, "Computre", "computre")]
+    public void FlagSkipsOnlyTheWordsItNames(SpellChecker.ESkipWord filter, string skipped, string kept)
+    {
+        using SpellLDB ldb = new SpellLDB(SpellCheckerTests.LDB);
+        SpellChecker checker = new SpellChecker(ldb);
+        checker.SpellFilter = filter;
+        Assert.NotEqual(SpellChecker.EResult.WORD_SKIP, checker.CheckWord(kept));
+        Assert.Equal(SpellChecker.EResult.WORD_SKIP, checker.CheckWord(skipped));
+        Assert.Equal(0, checker.GetCandidateCount());
+    }
+}

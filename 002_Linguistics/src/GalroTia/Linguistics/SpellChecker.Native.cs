@@ -1,4 +1,6 @@
+using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 
 using NsSemSDK;
 
@@ -42,11 +44,19 @@ namespace GalroTia.Linguistics
             sbyte* file = null;
             int line = 0;
             sbyte* message = null;
-            int result;
-            fixed (byte* pWord = Encoding.UTF8.GetBytes(word + "\0"), pLanguage = language == null ? null : Encoding.UTF8.GetBytes(language + "\0"))
+            int result = (int)EResult.WORD_SKIP;
+            if (!IsSkipped(word))
             {
-                result = ((delegate* unmanaged[Cdecl]<ISpellCheck*, sbyte*, sbyte*, int, ICandidateList*, sbyte**, int*, sbyte**, int>)vtable[3])(
-                    m_pSpellCheck, (sbyte*)pWord, (sbyte*)pLanguage, AllLanguageProcessing ? 1 : 0, m_pCandidateList, &file, &line, &message);
+                fixed (byte* pWord = Encoding.UTF8.GetBytes(word + "\0"), pLanguage = language == null ? null : Encoding.UTF8.GetBytes(language + "\0"))
+                {
+                    result = ((delegate* unmanaged[Cdecl]<ISpellCheck*, sbyte*, sbyte*, int, ICandidateList*, sbyte**, int*, sbyte**, int>)vtable[3])(
+                        m_pSpellCheck, (sbyte*)pWord, (sbyte*)pLanguage, AllLanguageProcessing ? 1 : 0, m_pCandidateList, &file, &line, &message);
+                }
+
+                if (result == (int)EResult.WORD_CORRECT && (SpellFilter & ESkipWord.ESkipCorrectWord) != 0)
+                {
+                    result = (int)EResult.WORD_SKIP;
+                }
             }
 
             void** list = *(void***)m_pCandidateList;
@@ -64,6 +74,19 @@ namespace GalroTia.Linguistics
             }
 
             return (EResult)result;
+        }
+
+        /// <summary>
+        /// The SpellFilter flags that are decided before the dictionary is asked.
+        /// </summary>
+        private bool IsSkipped(string word)
+        {
+            ESkipWord filter = SpellFilter;
+            return ((filter & ESkipWord.ESkipHasUpper) != 0 && word.Any(char.IsUpper))
+                || ((filter & ESkipWord.ESkipHasNumber) != 0 && word.Any(char.IsDigit))
+                || ((filter & ESkipWord.ESkipHasNotAlpha) != 0 && !word.All(char.IsLetter))
+                || ((filter & ESkipWord.ESkipAllUpper) != 0 && word.Any(char.IsUpper) && !word.Any(char.IsLower))
+                || ((filter & ESkipWord.swRomanNumbers) != 0 && word.Split('-').Any(part => part.Length > 0 && Regex.IsMatch(part, "^M{0,3}(CM|CD|D?C{0,3})(XC|XL|L?X{0,3})(IX|IV|V?I{0,3})$")));
         }
 
         public SpellCandidate GetCandidate(int index)

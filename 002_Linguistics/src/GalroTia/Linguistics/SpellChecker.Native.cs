@@ -86,7 +86,7 @@ namespace GalroTia.Linguistics
                 || ((filter & ESkipWord.ESkipHasNumber) != 0 && word.Any(char.IsDigit))
                 || ((filter & ESkipWord.ESkipHasNotAlpha) != 0 && !word.All(char.IsLetter))
                 || ((filter & ESkipWord.ESkipAllUpper) != 0 && word.Any(char.IsUpper) && !word.Any(char.IsLower))
-                || ((filter & ESkipWord.swRomanNumbers) != 0 && word.Split('-').Any(part => part.Length > 0 && Regex.IsMatch(part, "^M{0,3}(CM|CD|D?C{0,3})(XC|XL|L?X{0,3})(IX|IV|V?I{0,3})$")));
+                || ((filter & ESkipWord.swRomanNumbers) != 0 && word.Split('-').Any(part => part.Length > 0 && Regex.IsMatch(part, @"^M{0,3}(CM|CD|D?C{0,3})(XC|XL|L?X{0,3})(IX|IV|V?I{0,3})\z")));
         }
 
         public SpellCandidate GetCandidate(int index)

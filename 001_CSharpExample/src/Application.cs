@@ -30,7 +30,7 @@ namespace CSharp_Example
                 // still reaches the outer handlers.
                 try
                 {
-                    SpellChecker spell_checker = new SpellChecker(LDB);
+                    using SpellChecker spell_checker = new SpellChecker(LDB);
 
                     check_result = spell_checker.CheckWord(checking_word);
                     Console.WriteLine("{0}\t{1}", checking_word, ResultMessage[(int)check_result]); 

@@ -14,7 +14,7 @@ namespace CSharp_Example
             int results_count;
             string LDB_path = "LDB";
             string checking_word = "Computre";
-            string required_langauge = "ENGLISH";
+            string required_language = "ENGLISH";
             SpellChecker.EResult check_result;
 
             try 
@@ -48,7 +48,7 @@ namespace CSharp_Example
 
                     spell_checker.AllLanguageProcessing = true;
 
-                    check_result = spell_checker.CheckWord(checking_word, required_langauge);
+                    check_result = spell_checker.CheckWord(checking_word, required_language);
                     Console.WriteLine("{0}\t{1}", checking_word, ResultMessage[(int)check_result]); 
                     results_count = spell_checker.GetCandidateCount();                    
                                           

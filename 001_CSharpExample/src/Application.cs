@@ -40,10 +40,7 @@ namespace CSharp_Example
                     // must be read before the next call.
                     for(int i=0;i<results_count;++i)
                     {
-                            string candidate;
-                            candidate = spell_checker.GetCandidate(i).Candidate;
-
-                            Console.WriteLine("\t{0}\t{1}", candidate, spell_checker.GetCandidate(i).Weight); 
+                        Console.WriteLine("\t{0}\t{1}", spell_checker.GetCandidate(i).Candidate, spell_checker.GetCandidate(i).Weight); 
                     }
 
                     spell_checker.AllLanguageProcessing = true;
@@ -54,10 +51,7 @@ namespace CSharp_Example
                                           
                     for(int i=0;i<results_count;++i)
                     {
-                        string candidate;
-                        candidate = spell_checker.GetCandidate(i).Candidate;
-
-                        Console.WriteLine("\t{0}\t{1}", candidate, spell_checker.GetCandidate(i).Weight); 
+                        Console.WriteLine("\t{0}\t{1}", spell_checker.GetCandidate(i).Candidate, spell_checker.GetCandidate(i).Weight); 
                     }
 
                     // Reset so the third check runs without all-language processing, isolating the

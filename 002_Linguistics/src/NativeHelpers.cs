@@ -52,7 +52,7 @@ internal class NativeHelpers
 
                 // Length excludes the terminator; an empty string gives num 0, an empty array, and
                 // an empty result.
-                int num = (int)((nint)ptr - (nint)cstr);
+                int num = (int)(ptr - cstr);
                 byte[] array = new byte[num];
                 i = 0;
 
@@ -62,7 +62,7 @@ internal class NativeHelpers
                     {
                         // Each signed byte is cast back to its raw byte value, so 0xC3 read as -61
                         // is stored as 195 before UTF-8 decoding.
-                        array[i] = (byte)(*(sbyte*)(i + (nint)cstr));
+                        array[i] = (byte)cstr[i];
                         i++;
                     }
                     while (i < num);
@@ -72,8 +72,7 @@ internal class NativeHelpers
                 return result;
             }
 
-            IntPtr ptr2 = new((void*)cstr);
-            result = Marshal.PtrToStringAnsi(ptr2)!;
+            result = Marshal.PtrToStringAnsi((IntPtr)cstr)!;
         }
 
         return result;
